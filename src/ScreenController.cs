@@ -1,0 +1,24 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ScreenController : MonoBehaviour {
+
+    public Text nameLabel;
+    public Canvas canvas;
+    public Camera myCamera;
+
+	// Use this for initialization
+	void Start () {
+
+    }
+	
+	// Update is called once per frame
+	void Update () {
+
+        // Projects two corners of the mesh bounds to screen pixels each frame. Both corners use
+        // bounds.min.z, so they share one depth.
+        Mesh meshFilter = GetComponent<MeshFilter>().mesh;
+        Vector3 positionMin = myCamera.WorldToScreenPoint(new Vector3(meshFilter.bounds.min.x, meshFilter.bounds.min.y, meshFilter.bounds.min.z));
+        Vector3 positionMax = myCamera.WorldToScreenPoint(new Vector3(meshFilter.bounds.max.x, meshFilter.bounds.max.y, meshFilter.bounds.min.z));
+    }
+}
