@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class FlexibleUIData : ScriptableObject
+{
+    public Color textColor;
+    public Font font;
+}
