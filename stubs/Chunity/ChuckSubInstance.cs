@@ -92,6 +92,9 @@ public class ChuckSubInstance : MonoBehaviour
 
     private void OnDestroy()
     {
-        if (vm != null && !vm.HasExited) { vm.Kill(); }
+        if (vm == null) { return; }
+        vm.Kill();
+        // Also waits until the VM's last output has been handed on.
+        vm.WaitForExit();
     }
 }
