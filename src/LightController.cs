@@ -20,8 +20,7 @@ public class LightController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // normalMode is never assigned in this class, so it keeps its default of false and the
-        // colour cycle runs every frame.
+        normalMode = MusicController.normalMode;
         if (!normalMode)
         {
             ChangeColor();

@@ -59,6 +59,23 @@ public class FarmTests : GameTest
     }
 
     [Fact]
+    public void LightCyclesOnlyInTheCrazyMode()
+    {
+        StartFarm();
+        Color plain = Scenes.light.color;
+        Host.Run(0.5f);
+        Assert.Equal(plain, Scenes.light.color);
+
+        Host.Frame("0");
+        for (int frame = 0; frame < 5; frame++)
+        {
+            Color before = Scenes.light.color;
+            Host.Frame();
+            Assert.NotEqual(before, Scenes.light.color);
+        }
+    }
+
+    [Fact]
     public void AnimalsNodShakeAndJumpWithTheirAnimatorOffUntilQ()
     {
         StartFarm();

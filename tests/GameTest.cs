@@ -50,7 +50,7 @@ public abstract class GameTest : IDisposable
         Stopwatch clock = Stopwatch.StartNew();
         while (!condition())
         {
-            Assert.True(clock.Elapsed < TimeSpan.FromSeconds(20), "timed out: " + Console.Error.ToString() + log.ToString());
+            Assert.True(clock.Elapsed < TimeSpan.FromSeconds(20), "timed out");
             Host.Frame();
             Thread.Sleep(10);
         }
