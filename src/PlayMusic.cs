@@ -12,7 +12,7 @@ public class PlayMusic : MonoBehaviour
     private AudioSource musicSource;
     private float fadeStartVolume = 1;
     private float fadeEndVolume = 1;
-    private float fadeTime;
+    private float fadeDuration;
     private float elapsedTime;
 
     private void Awake()
@@ -24,7 +24,7 @@ public class PlayMusic : MonoBehaviour
     {
         // Lerp clamps t, so once the fade time has passed the volume rests on fadeEndVolume.
         elapsedTime += Time.deltaTime;
-        musicSource.volume = Mathf.Lerp(fadeStartVolume, fadeEndVolume, elapsedTime / fadeTime);
+        musicSource.volume = Mathf.Lerp(fadeStartVolume, fadeEndVolume, elapsedTime / fadeDuration);
     }
 
     //Fades the music to full volume over fadeTime seconds.
@@ -43,7 +43,7 @@ public class PlayMusic : MonoBehaviour
     {
         fadeStartVolume = musicSource.volume;
         fadeEndVolume = volume;
-        fadeTime = time;
+        fadeDuration = time;
         elapsedTime = 0;
     }
 

@@ -45,7 +45,7 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>Runs frames until the condition holds; the VM answers in its own time.</summary>
-    protected void FramesUntil(Func<bool> condition)
+    protected static void FramesUntil(Func<bool> condition)
     {
         Stopwatch clock = Stopwatch.StartNew();
         while (!condition())
