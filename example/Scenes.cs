@@ -15,9 +15,7 @@ public static class Scenes
     public static QuitApplication quitButton;
     public static GameObject menuPanel;
     public static Text title;
-    public static MusicController music;
     public static Light light;
-    public static ScreenController screen;
     public static readonly List<Animal> animals = new List<Animal>();
 
     public static void Start()
@@ -55,8 +53,7 @@ public static class Scenes
         light.gameObject.AddComponent<LightController>();
         GameObject musicObject = new GameObject("Music");
         musicObject.AddComponent<ChuckSubInstance>();
-        music = musicObject.AddComponent<MusicController>();
-        music.lt = light;
+        musicObject.AddComponent<MusicController>().lt = light;
         animals.Clear();
         AddAnimal<HorseController>("horse");
         AddAnimal<ChickController>("chick");
@@ -67,7 +64,7 @@ public static class Scenes
         AddAnimal<HenController>("hen");
         GameObject screenObject = new GameObject("Screen");
         screenObject.AddComponent<MeshFilter>().mesh.bounds = new Bounds(new Vector3(0, 1, 5), new Vector3(2, 2, 2));
-        screen = screenObject.AddComponent<ScreenController>();
+        ScreenController screen = screenObject.AddComponent<ScreenController>();
         screen.myCamera = new GameObject("Camera").AddComponent<Camera>();
         screen.canvas = new GameObject("Canvas").AddComponent<Canvas>();
         screen.nameLabel = new GameObject("NameLabel").AddComponent<Text>();
