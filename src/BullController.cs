@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -46,11 +47,25 @@ public class BullController : MonoBehaviour
     }
 
     private bool normalMode;
+    /// <summary>
+    /// Keys pressed since the last physics step. A key press lasts one frame, and a frame may run
+    /// no physics step or several, so Update gathers the presses and FixedUpdate takes each once.
+    /// </summary>
+    private readonly HashSet<string> keysDown = new HashSet<string>();
     private float nextTime;
+    void Update()
+    {
+        foreach (string key in new[] { "1", "2", "3", "q" })
+        {
+            if (Input.GetKeyDown(key))
+                keysDown.Add(key);
+        }
+    }
+
     void FixedUpdate()
     {
         normalMode = MusicController.normalMode;
-        if (Input.GetKeyDown("1") && normalMode)
+        if (keysDown.Contains("1") && normalMode)
         {
             // Only one move runs at a time: a new key is ignored while another move is active, but
             // bar is still set.
@@ -59,14 +74,14 @@ public class BullController : MonoBehaviour
             bar = 0.6f;
             GetComponent<Animator>().enabled = false;
         }
-        if (Input.GetKeyDown("2") && normalMode)
+        if (keysDown.Contains("2") && normalMode)
         {
             if (!nod && !jump)
                 shake = true;
             bar = 2.4f;
             GetComponent<Animator>().enabled = false;
         }
-        if (Input.GetKeyDown("3") && normalMode)
+        if (keysDown.Contains("3") && normalMode)
         {
             if (!nod && !shake)
                 jump = true;
@@ -74,21 +89,21 @@ public class BullController : MonoBehaviour
             GetComponent<Animator>().enabled = false;
 
         }
-        if (Input.GetKeyDown("1") && !normalMode)
+        if (keysDown.Contains("1") && !normalMode)
         {
             if(!shake && !jump)
                 nod = true;
             bar = 0.6f;
             GetComponent<Animator>().enabled = false;
         }
-        if (Input.GetKeyDown("2") && !normalMode)
+        if (keysDown.Contains("2") && !normalMode)
         {
             if (!nod && !jump)
                 shake = true;
             bar = 2.4f;
             GetComponent<Animator>().enabled = false;
         }
-        if (Input.GetKeyDown("3") && !normalMode)
+        if (keysDown.Contains("3") && !normalMode)
         {
             if (!nod && !shake)
             {
@@ -103,7 +118,7 @@ public class BullController : MonoBehaviour
         }
         // Clears every move and puts the body back at height 0 and x rotation 0 so the Animator
         // restarts from a known pose.
-        if (Input.GetKeyDown("q"))
+        if (keysDown.Contains("q"))
         {
             nod = false;
             shake = false;
@@ -112,6 +127,7 @@ public class BullController : MonoBehaviour
             GetComponent<Animator>().enabled = true;
             transform.localEulerAngles = new Vector3(0, transform.localEulerAngles.y, transform.localEulerAngles.z);
         }
+        keysDown.Clear();
         
         // With tempo 0 the bar is the slow value; any other tempo halves it, which halves the
         // physics step and doubles the speed of the motion.

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -44,11 +45,25 @@ public class ChickController : MonoBehaviour
     }
 
     private bool normalMode;
+    /// <summary>
+    /// Keys pressed since the last physics step. A key press lasts one frame, and a frame may run
+    /// no physics step or several, so Update gathers the presses and FixedUpdate takes each once.
+    /// </summary>
+    private readonly HashSet<string> keysDown = new HashSet<string>();
     private float nextTime;
+    void Update()
+    {
+        foreach (string key in new[] { "1", "2", "3", "q" })
+        {
+            if (Input.GetKeyDown(key))
+                keysDown.Add(key);
+        }
+    }
+
     void FixedUpdate()
     {
         normalMode = MusicController.normalMode;
-        if (Input.GetKeyDown("1") && normalMode)
+        if (keysDown.Contains("1") && normalMode)
         {
             // A key starts its move only if no other move is active; bar is set either way.
             if (!shake && !jump)
@@ -56,14 +71,14 @@ public class ChickController : MonoBehaviour
             bar = 0.6f;
             GetComponent<Animator>().enabled = false;
         }
-        if (Input.GetKeyDown("2") && normalMode)
+        if (keysDown.Contains("2") && normalMode)
         {
             if (!nod && !jump)
                 shake = true;
             bar = 2.4f;
             GetComponent<Animator>().enabled = false;
         }
-        if (Input.GetKeyDown("3") && normalMode)
+        if (keysDown.Contains("3") && normalMode)
         {
             if (!nod && !shake)
                 jump = true;
@@ -71,21 +86,21 @@ public class ChickController : MonoBehaviour
             GetComponent<Animator>().enabled = false;
 
         }
-        if (Input.GetKeyDown("1") && !normalMode)
+        if (keysDown.Contains("1") && !normalMode)
         {
             if (!shake && !jump)
                 nod = true;
             bar = 0.6f;
             GetComponent<Animator>().enabled = false;
         }
-        if (Input.GetKeyDown("2") && !normalMode)
+        if (keysDown.Contains("2") && !normalMode)
         {
             if (!nod && !jump)
                 shake = true;
             bar = 2.4f;
             GetComponent<Animator>().enabled = false;
         }
-        if (Input.GetKeyDown("3") && !normalMode)
+        if (keysDown.Contains("3") && !normalMode)
         {
             if (!nod && !shake)
             {
@@ -100,7 +115,7 @@ public class ChickController : MonoBehaviour
         }
         // Stops all moves, puts height and x rotation back to 0, and hands control back to the
         // Animator.
-        if (Input.GetKeyDown("q"))
+        if (keysDown.Contains("q"))
         {
             nod = false;
             shake = false;
@@ -109,6 +124,7 @@ public class ChickController : MonoBehaviour
             GetComponent<Animator>().enabled = true;
             transform.localEulerAngles = new Vector3(0, transform.localEulerAngles.y, transform.localEulerAngles.z);
         }
+        keysDown.Clear();
 
         // A nonzero tempo halves every bar value, so the moves run twice as fast.
         tempo = MusicController.getTempo;

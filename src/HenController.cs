@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -41,6 +42,11 @@ public class HenController : MonoBehaviour
     float oriY;
 
     bool normalMode;
+    /// <summary>
+    /// Keys pressed since the last physics step. A key press lasts one frame, and a frame may run
+    /// no physics step or several, so Update gathers the presses and FixedUpdate takes each once.
+    /// </summary>
+    readonly HashSet<string> keysDown = new HashSet<string>();
 
     float nextTime;
     // Use this for initialization
@@ -51,6 +57,15 @@ public class HenController : MonoBehaviour
         //3: jump
     }
 
+    void Update()
+    {
+        foreach (string key in new[] { "1", "2", "3", "q" })
+        {
+            if (Input.GetKeyDown(key))
+                keysDown.Add(key);
+        }
+    }
+
     // Called once per fixed time step
     void FixedUpdate()
     {
@@ -58,7 +73,7 @@ public class HenController : MonoBehaviour
         normalMode = MusicController.normalMode;
 
         //if normal mode, operate the progress by pressing guide map
-        if (Input.GetKeyDown("1") && normalMode)
+        if (keysDown.Contains("1") && normalMode)
         {
             // A movement starts only if neither of the other two is running. bar and the Animator
             // change either way.
@@ -72,7 +87,7 @@ public class HenController : MonoBehaviour
             gameObject.GetComponent<Animator>().enabled = false;
         }
 
-        if (Input.GetKeyDown("2") && normalMode)
+        if (keysDown.Contains("2") && normalMode)
         {
             if (!nod && !jump)
             {
@@ -82,7 +97,7 @@ public class HenController : MonoBehaviour
             gameObject.GetComponent<Animator>().enabled = false;
         }
 
-        if (Input.GetKeyDown("3") && normalMode)
+        if (keysDown.Contains("3") && normalMode)
         {
             if (!nod && !shake)
             {
@@ -93,7 +108,7 @@ public class HenController : MonoBehaviour
         }
 
         // if not normal mode, operate the progress by pressing key by self
-        if (Input.GetKeyDown("1") && !normalMode)
+        if (keysDown.Contains("1") && !normalMode)
         {
             if (!shake && !jump)
             {
@@ -103,7 +118,7 @@ public class HenController : MonoBehaviour
             gameObject.GetComponent<Animator>().enabled = false;
         }
 
-        if (Input.GetKeyDown("2") && !normalMode)
+        if (keysDown.Contains("2") && !normalMode)
         {
             if (!nod && !jump)
             {
@@ -113,7 +128,7 @@ public class HenController : MonoBehaviour
             gameObject.GetComponent<Animator>().enabled = false;
         }
 
-        if (Input.GetKeyDown("3") && !normalMode)
+        if (keysDown.Contains("3") && !normalMode)
         {
             if (!nod && !shake)
             {
@@ -127,7 +142,7 @@ public class HenController : MonoBehaviour
             gameObject.transform.position = new Vector3(gameObject.transform.position.x, 0.25f, gameObject.transform.position.z);
         }
 
-        if (Input.GetKeyDown("q"))
+        if (keysDown.Contains("q"))
         {
             // q clears all movements and puts the height and x tilt back to 0.
             nod = false;
@@ -137,6 +152,7 @@ public class HenController : MonoBehaviour
             gameObject.GetComponent<Animator>().enabled = true;
             transform.localEulerAngles = new Vector3(0, transform.localEulerAngles.y, transform.localEulerAngles.z);
         }
+        keysDown.Clear();
 
         // Any non-zero tempo halves bar, so each movement runs twice as fast.
         tempo = MusicController.getTempo;

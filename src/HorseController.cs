@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 public class HorseController : MonoBehaviour
@@ -22,6 +23,11 @@ public class HorseController : MonoBehaviour
     private float jumpMax;
     private float oriY;
     private bool normalMode;
+    /// <summary>
+    /// Keys pressed since the last physics step. A key press lasts one frame, and a frame may run
+    /// no physics step or several, so Update gathers the presses and FixedUpdate takes each once.
+    /// </summary>
+    private readonly HashSet<string> keysDown = new HashSet<string>();
     private float nextTime = 0f;
 
     // Start is called before the first frame update
@@ -29,12 +35,21 @@ public class HorseController : MonoBehaviour
     {
     }
 
+    void Update()
+    {
+        foreach (string key in new[] { "1", "2", "3", "q" })
+        {
+            if (Input.GetKeyDown(key))
+                keysDown.Add(key);
+        }
+    }
+
     void FixedUpdate()
     {
         normalMode = MusicController.normalMode;
 
 
-        if (Input.GetKeyDown("1") && normalMode)
+        if (keysDown.Contains("1") && normalMode)
         {
             // A move starts only if no other move is running, so q must clear the flags before a
             // different key can take over.
@@ -45,7 +60,7 @@ public class HorseController : MonoBehaviour
 
         }
 
-        if (Input.GetKeyDown("2") && normalMode)
+        if (keysDown.Contains("2") && normalMode)
         {
 
             if (!nod && !jump)
@@ -54,7 +69,7 @@ public class HorseController : MonoBehaviour
             gameObject.GetComponent<Animator>().enabled = false;
         }
 
-        if (Input.GetKeyDown("3") && normalMode)
+        if (keysDown.Contains("3") && normalMode)
         {
             if (!nod && !shake)
                 jump = true;
@@ -62,7 +77,7 @@ public class HorseController : MonoBehaviour
             gameObject.GetComponent<Animator>().enabled = false;
         }
 
-        if (Input.GetKeyDown("1") && !normalMode)
+        if (keysDown.Contains("1") && !normalMode)
         {
             if (!shake && !jump)
                 nod = true;
@@ -70,7 +85,7 @@ public class HorseController : MonoBehaviour
             gameObject.GetComponent<Animator>().enabled = false;
         }
 
-        if (Input.GetKeyDown("2") && !normalMode)
+        if (keysDown.Contains("2") && !normalMode)
         {
 
             if (!nod && !jump)
@@ -79,7 +94,7 @@ public class HorseController : MonoBehaviour
             gameObject.GetComponent<Animator>().enabled = false;
         }
 
-        if (Input.GetKeyDown("3") && !normalMode)
+        if (keysDown.Contains("3") && !normalMode)
         {
             if (!nod && !shake)
                 jump = true;
@@ -94,7 +109,7 @@ public class HorseController : MonoBehaviour
 
 
 
-        if (Input.GetKeyDown("q"))
+        if (keysDown.Contains("q"))
         {
             nod = false;
             shake = false;
@@ -106,6 +121,7 @@ public class HorseController : MonoBehaviour
             // 更改角度
             transform.localEulerAngles = new UnityEngine.Vector3(0, transform.localEulerAngles.y, transform.localEulerAngles.z);
         }
+        keysDown.Clear();
 
 
         tempo = MusicController.getTempo;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -37,6 +38,11 @@ public class PigController : MonoBehaviour {
     /// </summary>
     private float interval = bar / Range * 2 / speed;
     private bool normalMode;
+    /// <summary>
+    /// Keys pressed since the last physics step. A key press lasts one frame, and a frame may run
+    /// no physics step or several, so Update gathers the presses and FixedUpdate takes each once.
+    /// </summary>
+    private readonly HashSet<string> keysDown = new HashSet<string>();
     private float nextTime;
 
     // Use this for initialization
@@ -45,13 +51,22 @@ public class PigController : MonoBehaviour {
 
     }
 	
+    void Update()
+    {
+        foreach (string key in new[] { "1", "2", "3", "q" })
+        {
+            if (Input.GetKeyDown(key))
+                keysDown.Add(key);
+        }
+    }
+
 	// Update is called once per frame
 	void FixedUpdate ()
     {
         normalMode = MusicController.normalMode;
         // A new motion starts only when the other two are off, so at most one flag is true until
         // "q" clears them.
-        if (Input.GetKeyDown("1") && normalMode == true)
+        if (keysDown.Contains("1") && normalMode == true)
         {
             if (shake == false && jump == false)
             {
@@ -61,7 +76,7 @@ public class PigController : MonoBehaviour {
             gameObject.GetComponent<Animator>().enabled = false;
         }
 
-        if (Input.GetKeyDown("2") && normalMode == true)
+        if (keysDown.Contains("2") && normalMode == true)
         {
             if (nod == false && jump == false)
             {
@@ -71,7 +86,7 @@ public class PigController : MonoBehaviour {
             gameObject.GetComponent<Animator>().enabled = false;
         }
 
-        if (Input.GetKeyDown("3") && normalMode == true)
+        if (keysDown.Contains("3") && normalMode == true)
         {
             if (nod == false && shake == false)
             {
@@ -81,7 +96,7 @@ public class PigController : MonoBehaviour {
             gameObject.GetComponent<Animator>().enabled = false;
         }
 
-        if (Input.GetKeyDown("1") && normalMode == false)
+        if (keysDown.Contains("1") && normalMode == false)
         {
             if (shake == false && jump == false)
             {
@@ -91,7 +106,7 @@ public class PigController : MonoBehaviour {
             gameObject.GetComponent<Animator>().enabled = false;
         }
 
-        if (Input.GetKeyDown("2") && normalMode == false)
+        if (keysDown.Contains("2") && normalMode == false)
         {
             if (nod == false && jump == false)
             {
@@ -101,7 +116,7 @@ public class PigController : MonoBehaviour {
             gameObject.GetComponent<Animator>().enabled = false;
         }
 
-        if (Input.GetKeyDown("3") && normalMode == false)
+        if (keysDown.Contains("3") && normalMode == false)
         {
             if (nod == false && shake == false)
             {
@@ -117,7 +132,7 @@ public class PigController : MonoBehaviour {
 
         // Reset clears all motions, drops the body to y 0, levels the x tilt and hands control
         // back to the Animator.
-        if (Input.GetKeyDown("q"))
+        if (keysDown.Contains("q"))
         {
             nod = false;
             shake = false;
@@ -126,6 +141,7 @@ public class PigController : MonoBehaviour {
             transform.localEulerAngles = new Vector3(0, transform.localEulerAngles.y, transform.localEulerAngles.z);
             gameObject.GetComponent<Animator>().enabled = true;
         }
+        keysDown.Clear();
 
         // The active motion's bar and Range override whatever a key press set above.
         tempo = MusicController.getTempo;

@@ -37,7 +37,7 @@ public class FarmTests : GameTest
 
         Host.Frame("2");
         Host.Frame("3");
-        Host.Frame("q");
+        Host.Run(0.2f, "q");
         Host.Frame("2");
         FramesUntil(() => ProgramsInVm() == 2);
         Thread.Sleep(200);
@@ -89,12 +89,18 @@ public class FarmTests : GameTest
         Assert.All(Scenes.animals, a => Assert.Equal(260, a.leftEar.transform.localEulerAngles.x));
         Assert.All(Scenes.animals, a => Assert.Equal(260, a.rightEar.transform.localEulerAngles.x));
 
-        Host.Run(0.1f, "q");
+        // The shake's physics step is longer than a frame: q pressed in a frame between two steps still counts.
+        float shaken = Scenes.animals[0].head.transform.localEulerAngles.y;
+        while (Scenes.animals[0].head.transform.localEulerAngles.y == shaken) { Host.Frame(); }
+        Host.Frame("q");
+        Host.Run(0.2f);
+        Assert.All(Scenes.animals, a => Assert.True(a.body.GetComponent<Animator>().enabled));
+
         Host.Run(0.3f, "3");
         Assert.All(Scenes.animals, a => Assert.True(a.body.transform.position.y > 0));
         Assert.All(Scenes.animals, a => Assert.False(a.body.GetComponent<Animator>().enabled));
 
-        Host.Frame("q");
+        Host.Run(0.1f, "q");
         Assert.All(Scenes.animals, a => Assert.Equal(0, a.body.transform.position.y));
         Assert.All(Scenes.animals, a => Assert.Equal(0, a.body.transform.localEulerAngles.x));
         Assert.All(Scenes.animals, a => Assert.True(a.body.GetComponent<Animator>().enabled));
@@ -106,20 +112,20 @@ public class FarmTests : GameTest
         StartFarm();
         Host.Run(1, "2");
         float[] plainShake = Spans(0, a => Signed(a.head.transform.localEulerAngles.y));
-        Host.Frame("q");
+        Host.Run(0.2f, "q");
 
         Host.Frame("0");
         Host.Frame("1");
         Assert.All(Spans(0, a => Signed(a.body.transform.localEulerAngles.x)), span => Assert.True(span >= 8));
         Assert.All(Scenes.animals, a => Assert.Equal(0, a.head.transform.localEulerAngles.x));
 
-        Host.Frame("q");
+        Host.Run(0.2f, "q");
         Host.Frame("2");
         float[] crazyShake = Spans(0, a => Signed(a.head.transform.localEulerAngles.y));
         Assert.All(plainShake.Zip(crazyShake), pair => Assert.True(pair.Second > pair.First * 3));
 
-        Host.Frame("q");
-        Host.Frame("3");
+        Host.Run(0.2f, "q");
+        Host.Run(0.1f, "3");
         Assert.All(Scenes.animals, a => Assert.Equal(270, a.body.transform.localEulerAngles.x));
         Assert.All(Scenes.animals, a => Assert.True(a.body.transform.position.y > 0.1f));
     }
@@ -134,14 +140,14 @@ public class FarmTests : GameTest
         Spans(3, a => a.head.transform.localEulerAngles.x);
         Assert.All(low.Zip(Spans(3, a => a.head.transform.localEulerAngles.x)), pair => Assert.True(pair.Second > pair.First * 3));
 
-        Host.Frame("q");
+        Host.Run(0.2f, "q");
         Host.Frame("2");
         Spans(0, a => Signed(a.head.transform.localEulerAngles.y));
         low = Spans(0, a => Signed(a.head.transform.localEulerAngles.y));
         Spans(3, a => Signed(a.head.transform.localEulerAngles.y));
         Assert.All(low.Zip(Spans(3, a => Signed(a.head.transform.localEulerAngles.y))), pair => Assert.True(pair.Second > pair.First * 2));
 
-        Host.Frame("q");
+        Host.Run(0.2f, "q");
         Host.Frame("3");
         low = Spans(0, a => a.body.transform.position.y);
         Spans(3, a => a.body.transform.position.y);
@@ -154,8 +160,12 @@ public class FarmTests : GameTest
         StartFarm();
         Host.Run(0.2f, "1");
         float slow = Time.fixedDeltaTime;
-        MusicController.getTempo = 1;
-        Host.Frame();
+        // The track's own tempo, 0, is read back each frame, so the test sets it before each one.
+        for (float end = Time.time + 0.1f; Time.time < end;)
+        {
+            MusicController.getTempo = 1;
+            Host.Frame();
+        }
         Assert.Equal(slow / 2, Time.fixedDeltaTime, 5);
     }
 

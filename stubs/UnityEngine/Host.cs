@@ -17,6 +17,7 @@ namespace UnityEngine
         internal static readonly List<(MonoBehaviour owner, IEnumerator routine)> coroutines = new List<(MonoBehaviour, IEnumerator)>();
         internal static Action[] scenes;
         internal static bool loading;
+        private static float fixedTime;
 
         /// <summary>False once Application.Quit has been called.</summary>
         public static bool running { get; internal set; }
@@ -44,12 +45,12 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>One frame with the given keys down: one fixed step, so Time.deltaTime is
-        /// Time.fixedDeltaTime; then due Invokes, Start, FixedUpdate, Update and coroutines.</summary>
+        /// <summary>One frame of 1/60 s with the given keys down: due Invokes, Start, then FixedUpdate
+        /// once for each fixed step that has come due (none, one or several), Update and coroutines.</summary>
         public static void Frame(params string[] keys)
         {
             Input.keysDown = new HashSet<string>(keys);
-            Time.deltaTime = Time.fixedDeltaTime;
+            Time.deltaTime = 1 / 60f;
             Time.time += Time.deltaTime;
             var waiting = coroutines.ToList();
             foreach (var invoke in invokes.Where(i => i.due <= Time.time).ToList())
@@ -58,7 +59,7 @@ namespace UnityEngine
                 Send(invoke.owner, invoke.method);
             }
             var behaviours = objects.Where(o => o.activeSelf).SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
-            foreach (string message in new[] { "Start", "FixedUpdate", "Update" })
+            void SendAll(string message)
             {
                 foreach (MonoBehaviour behaviour in behaviours.Where(b => b.enabled && b.gameObject.activeSelf && !b.gameObject.destroyed))
                 {
@@ -66,6 +67,14 @@ namespace UnityEngine
                     else if (!behaviour.started) { behaviour.started = true; Send(behaviour, message); }
                 }
             }
+            SendAll("Start");
+            // The step is read again after each one, since a FixedUpdate may change it.
+            while (fixedTime + Time.fixedDeltaTime <= Time.time)
+            {
+                fixedTime += Time.fixedDeltaTime;
+                SendAll("FixedUpdate");
+            }
+            SendAll("Update");
             foreach (var coroutine in waiting)
             {
                 if (coroutine.owner.gameObject.destroyed || !coroutine.routine.MoveNext()) { coroutines.Remove(coroutine); }
@@ -95,7 +104,7 @@ namespace UnityEngine
             coroutines.Clear();
             SceneManager.Clear();
             running = false;
-            Time.time = 0;
+            Time.time = fixedTime = 0;
             Time.fixedDeltaTime = 0.02f;
         }
 
