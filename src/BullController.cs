@@ -108,13 +108,14 @@ public class BullController : MonoBehaviour
             if (!nod && !shake)
             {
                 jump = true;
+                // The special-mode jump lays the body at -90 degrees on x and lifts it to a fixed
+                // height before jumping begins.
+                transform.localEulerAngles = new Vector3(-90, transform.localEulerAngles.y, transform.localEulerAngles.z);
+                gameObject.transform.position = new Vector3(gameObject.transform.position.x, 1.12f, gameObject.transform.position.z);
+                oriY = 0;
             }
             bar = 0.4f;
             GetComponent<Animator>().enabled = false;
-            // The special-mode jump lays the body at -90 degrees on x and lifts it to a fixed
-            // height before jumping begins.
-            transform.localEulerAngles = new Vector3(-90, transform.localEulerAngles.y, transform.localEulerAngles.z);
-            gameObject.transform.position = new Vector3(gameObject.transform.position.x, 1.12f, gameObject.transform.position.z);
         }
         // Clears every move and puts the body back at height 0 and x rotation 0 so the Animator
         // restarts from a known pose.
@@ -123,6 +124,7 @@ public class BullController : MonoBehaviour
             nod = false;
             shake = false;
             jump = false;
+            oriY = 0;
             gameObject.transform.position = new Vector3(gameObject.transform.position.x, 0, gameObject.transform.position.z);
             GetComponent<Animator>().enabled = true;
             transform.localEulerAngles = new Vector3(0, transform.localEulerAngles.y, transform.localEulerAngles.z);

@@ -105,13 +105,14 @@ public class ChickController : MonoBehaviour
             if (!nod && !shake)
             {
                 jump = true;
+                // Special-mode jump lies the body at -90 degrees on x and sets a lower start height
+                // than the bull uses.
+                transform.localEulerAngles = new Vector3(-90, transform.localEulerAngles.y, transform.localEulerAngles.z);
+                gameObject.transform.position = new Vector3(gameObject.transform.position.x, 0.15f, gameObject.transform.position.z);
+                oriY = 0;
             }
             bar = 0.4f;
             GetComponent<Animator>().enabled = false;
-            // Special-mode jump lies the body at -90 degrees on x and sets a lower start height
-            // than the bull uses.
-            transform.localEulerAngles = new Vector3(-90, transform.localEulerAngles.y, transform.localEulerAngles.z);
-            gameObject.transform.position = new Vector3(gameObject.transform.position.x, 0.15f, gameObject.transform.position.z);
         }
         // Stops all moves, puts height and x rotation back to 0, and hands control back to the
         // Animator.
@@ -120,6 +121,7 @@ public class ChickController : MonoBehaviour
             nod = false;
             shake = false;
             jump = false;
+            oriY = 0;
             gameObject.transform.position = new Vector3(gameObject.transform.position.x, 0, gameObject.transform.position.z);
             GetComponent<Animator>().enabled = true;
             transform.localEulerAngles = new Vector3(0, transform.localEulerAngles.y, transform.localEulerAngles.z);

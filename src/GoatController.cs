@@ -133,13 +133,14 @@ public class GoatController : MonoBehaviour
             if (!nod && !shake)
             {
                 jump = true;
+                // Crazy jump first tips the body to -90 on x and lifts it to 0.62. Jump then moves
+                // from this height.
+                transform.localEulerAngles = new Vector3(-90, transform.localEulerAngles.y, transform.localEulerAngles.z);
+                gameObject.transform.position = new Vector3(gameObject.transform.position.x, 0.62f, gameObject.transform.position.z);
+                oriY = 0;
             }
             bar = 0.4f;
             gameObject.GetComponent<Animator>().enabled = false;
-            // Crazy jump first tips the body to -90 on x and lifts it to 0.62. Jump then moves
-            // from this height.
-            transform.localEulerAngles = new Vector3(-90, transform.localEulerAngles.y, transform.localEulerAngles.z);
-            gameObject.transform.position = new Vector3(gameObject.transform.position.x, 0.62f, gameObject.transform.position.z);
         }
 
         if (keysDown.Contains("q"))
@@ -148,6 +149,7 @@ public class GoatController : MonoBehaviour
             nod = false;
             shake = false;
             jump = false;
+            oriY = 0;
             gameObject.transform.position = new Vector3(gameObject.transform.position.x, 0f, gameObject.transform.position.z);
             gameObject.GetComponent<Animator>().enabled = true;
             transform.localEulerAngles = new Vector3(0, transform.localEulerAngles.y, transform.localEulerAngles.z);

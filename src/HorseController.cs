@@ -97,14 +97,16 @@ public class HorseController : MonoBehaviour
         if (keysDown.Contains("3") && !normalMode)
         {
             if (!nod && !shake)
+            {
                 jump = true;
+                // 更改角度
+                transform.localEulerAngles = new UnityEngine.Vector3(-90, transform.localEulerAngles.y, transform.localEulerAngles.z);
+
+                gameObject.transform.position = new Vector3(gameObject.transform.position.x, 1, gameObject.transform.position.z);
+                oriY = 0;
+            }
             bar = 0.4f;
             gameObject.GetComponent<Animator>().enabled = false;
-
-            // 更改角度
-            transform.localEulerAngles = new UnityEngine.Vector3(-90, transform.localEulerAngles.y, transform.localEulerAngles.z);
-
-            gameObject.transform.position = new Vector3(gameObject.transform.position.x, 1, gameObject.transform.position.z);
         }
 
 
@@ -114,6 +116,7 @@ public class HorseController : MonoBehaviour
             nod = false;
             shake = false;
             jump = false;
+            oriY = 0;
 
             gameObject.transform.position = new Vector3(gameObject.transform.position.x, 0, gameObject.transform.position.z);
             gameObject.GetComponent<Animator>().enabled = true;

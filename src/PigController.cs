@@ -121,13 +121,14 @@ public class PigController : MonoBehaviour {
             if (nod == false && shake == false)
             {
                 jump = true;
+                // The calm and wild key branches match except here: a wild hop first tips the body
+                // to -90 on x and lifts it to 0.7.
+                transform.localEulerAngles = new Vector3(-90, transform.localEulerAngles.y, transform.localEulerAngles.z);
+                gameObject.transform.position = new Vector3(gameObject.transform.position.x, 0.7f, gameObject.transform.position.z);
+                oriY = 0;
             }
             bar = 0.4f;
             gameObject.GetComponent<Animator>().enabled = false;
-            // The calm and wild key branches match except here: a wild hop first tips the body to
-            // -90 on x and lifts it to 0.7.
-            transform.localEulerAngles = new Vector3(-90, transform.localEulerAngles.y, transform.localEulerAngles.z);
-            gameObject.transform.position = new Vector3(gameObject.transform.position.x, 0.7f, gameObject.transform.position.z);
         }
 
         // Reset clears all motions, drops the body to y 0, levels the x tilt and hands control
@@ -137,6 +138,7 @@ public class PigController : MonoBehaviour {
             nod = false;
             shake = false;
             jump = false;
+            oriY = 0;
             gameObject.transform.position = new Vector3(gameObject.transform.position.x, 0, gameObject.transform.position.z);
             transform.localEulerAngles = new Vector3(0, transform.localEulerAngles.y, transform.localEulerAngles.z);
             gameObject.GetComponent<Animator>().enabled = true;

@@ -121,13 +121,14 @@ public class SheepController : MonoBehaviour {
             if (nod == false && shake == false)
             {
                 jump = true;
+                // This is the only difference between the wild and calm key branches: the body tips
+                // to -90 on x and rises to 0.6 before hopping.
+                transform.localEulerAngles = new Vector3(-90, transform.localEulerAngles.y, transform.localEulerAngles.z);
+                gameObject.transform.position = new Vector3(gameObject.transform.position.x, 0.6f, gameObject.transform.position.z);
+                oriY = 0;
             }
             bar = 0.4f;
             gameObject.GetComponent<Animator>().enabled = false;
-            // This is the only difference between the wild and calm key branches: the body tips to
-            // -90 on x and rises to 0.6 before hopping.
-            transform.localEulerAngles = new Vector3(-90, transform.localEulerAngles.y, transform.localEulerAngles.z);
-            gameObject.transform.position = new Vector3(gameObject.transform.position.x, 0.6f, gameObject.transform.position.z);
         }
 
         // Stops every motion, puts the body back at y 0 with no x tilt, and re-enables the
@@ -137,6 +138,7 @@ public class SheepController : MonoBehaviour {
             nod = false;
             shake = false;
             jump = false;
+            oriY = 0;
             gameObject.transform.position = new Vector3(gameObject.transform.position.x, 0, gameObject.transform.position.z);
             gameObject.GetComponent<Animator>().enabled = true;
             transform.localEulerAngles = new Vector3(0, transform.localEulerAngles.y, transform.localEulerAngles.z);

@@ -104,6 +104,13 @@ public class FarmTests : GameTest
         Assert.All(Scenes.animals, a => Assert.Equal(0, a.body.transform.position.y));
         Assert.All(Scenes.animals, a => Assert.Equal(0, a.body.transform.localEulerAngles.x));
         Assert.All(Scenes.animals, a => Assert.True(a.body.GetComponent<Animator>().enabled));
+
+        // q came in mid-jump; the next jump starts from the ground again and stays above it.
+        Host.Frame("3");
+        for (float end = Time.time + 1; Time.time < end; Host.Frame())
+        {
+            Assert.All(Scenes.animals, a => Assert.True(a.body.transform.position.y > -0.01f));
+        }
     }
 
     [Fact]
@@ -118,6 +125,8 @@ public class FarmTests : GameTest
         Host.Frame("1");
         Assert.All(Spans(0, a => Signed(a.body.transform.localEulerAngles.x)), span => Assert.True(span >= 8));
         Assert.All(Scenes.animals, a => Assert.Equal(0, a.head.transform.localEulerAngles.x));
+        Host.Run(0.1f, "3");
+        Assert.All(Scenes.animals, a => Assert.Equal(0, a.body.transform.position.y));
 
         Host.Run(0.2f, "q");
         Host.Frame("2");
