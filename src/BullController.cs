@@ -295,8 +295,10 @@ public class BullController : MonoBehaviour
     void Nod()
     {
         float ori = head.transform.localEulerAngles.x;
-        // The raw Euler value is read back here with no wrap to the -180..180 range, unlike the
-        // other moves.
+        // Wraps the angle to the -180..180 range, as the other moves do, so a head pitched just
+        // below zero is not read as nearly 360.
+        if (ori > 180f)
+            ori -= 360;
         if (ori >= max)
         {
             up = -1;

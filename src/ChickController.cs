@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Same behaviour as BullController with its own static state, differing only in the special-mode
-/// jump height and in Nod wrapping its angle.
+/// jump height.
 /// </summary>
 public class ChickController : MonoBehaviour
 {

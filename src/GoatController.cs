@@ -328,6 +328,12 @@ public class GoatController : MonoBehaviour
         // Swings between speed + max - range and max. Example: level 1, max 40, range 20 reverses
         // at 22 and at 40, 2 degrees a step.
         float current = head.transform.localEulerAngles.x;
+        // Mapping values above 180 to negative keeps a tilt below 0 from reading near 360 and
+        // passing the max test.
+        if (current > 180)
+        {
+            current = current - 360;
+        }
         if (current >= max)
         {
             up = -1;

@@ -285,9 +285,11 @@ public class HorseController : MonoBehaviour
 
     private void Nod()
     {
-        // Euler x comes back in 0..360, so the bounce is kept between max - range + speed and max,
-        // both of which stay positive.
+        // Euler x comes back in 0..360; angles above 180 are taken as negative, so a head pitched
+        // just below zero is not read as nearly 360.
         float angle = head.transform.localEulerAngles.x;
+        if (angle > 180)
+            angle -= 360;
         if (angle >= max)
         {
             up = -1;

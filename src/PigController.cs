@@ -317,9 +317,10 @@ public class PigController : MonoBehaviour {
     /// </summary>
     private void Nod()
     {
-        // No wrap past 180 here, so the angle is compared as localEulerAngles returns it, from 0
-        // to 360.
+        // Angles above 180 are taken as negative before comparing, so a head pitched just below
+        // zero is not read as nearly 360.
         float beforeX = head.transform.localEulerAngles.x;
+        if (beforeX > 180) beforeX -= 360;
 
         if (beforeX >= max)
         {

@@ -316,7 +316,7 @@ public class SheepController : MonoBehaviour {
     private void Nod()
     {
         float beforeX = head.transform.localEulerAngles.x;
-        // Unlike the pig, angles above 180 are taken as negative before comparing.
+        // Angles above 180 are taken as negative before comparing.
         if (beforeX > 180) beforeX -= 360;
 
         if (beforeX >= max)

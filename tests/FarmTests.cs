@@ -79,9 +79,11 @@ public class FarmTests : GameTest
     public void AnimalsNodShakeAndJumpWithTheirAnimatorOffUntilQ()
     {
         StartFarm();
+        // The Animator may leave a head pitched just below zero; the nod swings up from there.
+        Scenes.animals.ForEach(a => a.head.transform.localEulerAngles = new Vector3(-2, 0, 0));
         Host.Run(0.5f, "1");
         Assert.All(Scenes.animals, a => Assert.False(a.body.GetComponent<Animator>().enabled));
-        Assert.All(Scenes.animals, a => Assert.True(a.head.transform.localEulerAngles.x > 0));
+        Assert.All(Scenes.animals, a => Assert.True(Signed(a.head.transform.localEulerAngles.x) > 0));
 
         Host.Run(0.1f, "q");
         Host.Run(0.7f, "2");
