@@ -5,10 +5,11 @@ public class EventSystemChecker : MonoBehaviour
 {
     public static EventSystem menuEventSystem;
 
-    [RuntimeInitializeOnLoadMethod(RuntimeInitializeLoadType.AfterSceneLoad)]
+    [RuntimeInitializeOnLoadMethod(RuntimeInitializeLoadType.BeforeSceneLoad)]
     public static void InitSceneCallback()
     {
-        // Registered after the first scene has loaded, so SceneWasLoaded runs only on later loads.
+        // Registered before the first scene loads, so SceneWasLoaded runs on every load, the first
+        // one too.
         UnityEngine.SceneManagement.SceneManager.sceneLoaded += SceneWasLoaded;
     }
 

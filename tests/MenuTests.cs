@@ -82,7 +82,9 @@ public class MenuTests : GameTest
     public void MenuObjectSelectsItsFirstObjectWhenEnabledAfterALoad()
     {
         MenuObject menuObject = Scenes.menuPanel.GetComponent<MenuObject>();
-        Assert.Null(EventSystemChecker.menuEventSystem);
+        // The menu, the first scene, has no EventSystem of its own: its load made one.
+        menuObject.SetFirstSelected();
+        Assert.Same(menuObject.firstSelectedObject, Object.FindObjectOfType<EventSystem>().currentSelectedGameObject);
         StartFarm();
         Assert.Null(EventSystemChecker.menuEventSystem.currentSelectedGameObject);
 

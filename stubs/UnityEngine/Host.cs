@@ -23,26 +23,27 @@ namespace UnityEngine
         public static bool running { get; internal set; }
         public static int scene { get; private set; }
 
-        /// <summary>Takes the builders of the scenes by build index, builds scene 0, raises sceneLoaded
-        /// and then runs the RuntimeInitializeOnLoadMethod(AfterSceneLoad) methods.</summary>
+        /// <summary>Takes the builders of the scenes by build index, runs the
+        /// RuntimeInitializeOnLoadMethod(BeforeSceneLoad) methods, then builds scene 0 and raises
+        /// sceneLoaded.</summary>
         public static void Start(params Action[] sceneBuilders)
         {
             scenes = sceneBuilders;
             running = true;
             SceneManager.sceneLoaded += (loaded, mode) => scene = loaded.buildIndex;
-            SceneManager.LoadScene(0);
             Assembly stubs = typeof(Host).Assembly;
             foreach (Type type in AppDomain.CurrentDomain.GetAssemblies()
                 .Where(a => a.GetReferencedAssemblies().Any(r => r.Name == stubs.GetName().Name)).SelectMany(a => a.GetTypes()))
             {
                 foreach (MethodInfo method in type.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
                 {
-                    if (method.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>()?.loadType == RuntimeInitializeLoadType.AfterSceneLoad)
+                    if (method.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>()?.loadType == RuntimeInitializeLoadType.BeforeSceneLoad)
                     {
                         method.Invoke(null, null);
                     }
                 }
             }
+            SceneManager.LoadScene(0);
         }
 
         /// <summary>One frame of 1/60 s with the given keys down: due Invokes, Start, then FixedUpdate

@@ -138,7 +138,7 @@ namespace UnityEngine
         public RequireComponentAttribute(Type type) { this.type = type; }
     }
 
-    public enum RuntimeInitializeLoadType { AfterSceneLoad }
+    public enum RuntimeInitializeLoadType { BeforeSceneLoad }
 
     [AttributeUsage(AttributeTargets.Method)]
     public class RuntimeInitializeOnLoadMethodAttribute : Attribute
