@@ -109,8 +109,8 @@ public class MusicController : MonoBehaviour
 
             // sound chain
             Rhodey piano[4];
-            piano[1] => dac; 
-            piano[2] => dac;
+            piano[0] => dac; 
+            piano[1] => dac;
 
 
 
@@ -306,7 +306,7 @@ public class MusicController : MonoBehaviour
                                 {
                                     if (volumn < 1.0)
                                     {
-                                        volumn + 0.2 => volumn;
+                                        Math.round((volumn + 0.2) * 10) / 10 => volumn;
                                         beatVolumn + 0.1 => beatVolumn;
                                     }
                                     
@@ -315,7 +315,7 @@ public class MusicController : MonoBehaviour
                                 {
                                     if (volumn > 0.2)
                                     {
-                                        volumn - 0.2 => volumn;
+                                        Math.round((volumn - 0.2) * 10) / 10 => volumn;
                                         beatVolumn - 0.1 => beatVolumn;
                                     }
 
@@ -620,7 +620,7 @@ fun void foo2()
                     {
                         if (volumn < 1.0)
                         {
-                            volumn + 0.2 => volumn;
+                            Math.round((volumn + 0.2) * 10) / 10 => volumn;
                             beatVolumn + 0.1 => beatVolumn;
                         }
 
@@ -630,7 +630,7 @@ fun void foo2()
                     {
                         if (volumn > 0.2)
                         {
-                            volumn - 0.2 => volumn;
+                            Math.round((volumn - 0.2) * 10) / 10 => volumn;
                             beatVolumn - 0.1 => beatVolumn;
                         }
                     }
@@ -951,7 +951,7 @@ me.dir() + ""rockhihat.wav"" => hihat.read;
                                 {
                                     if (volumn < 1.0)
                                     {
-                                        volumn + 0.2 => volumn;
+                                        Math.round((volumn + 0.2) * 10) / 10 => volumn;
                                         beatVolumn + 0.1 => beatVolumn;
                                     }
                                 }
@@ -959,7 +959,7 @@ me.dir() + ""rockhihat.wav"" => hihat.read;
                                 {
                                     if (volumn > 0.2)
                                     {
-                                        volumn - 0.2 => volumn;
+                                        Math.round((volumn - 0.2) * 10) / 10 => volumn;
                                         beatVolumn - 0.1 => beatVolumn;
                                     }
                                 }
@@ -1028,8 +1028,8 @@ me.dir() + ""rockhihat.wav"" => hihat.read;
 
             // sound chain
             Rhodey piano[4];
-            piano[1] => dac; 
-            piano[2] => dac;
+            piano[0] => dac; 
+            piano[1] => dac;
 
 
 
@@ -1225,7 +1225,7 @@ me.dir() + ""rockhihat.wav"" => hihat.read;
                                 {
                                     if (volumn < 1.0)
                                     {
-                                        volumn + 0.2 => volumn;
+                                        Math.round((volumn + 0.2) * 10) / 10 => volumn;
                                         beatVolumn + 0.1 => beatVolumn;
                                     }
                                     
@@ -1234,7 +1234,7 @@ me.dir() + ""rockhihat.wav"" => hihat.read;
                                 {
                                     if (volumn > 0.2)
                                     {
-                                        volumn - 0.2 => volumn;
+                                        Math.round((volumn - 0.2) * 10) / 10 => volumn;
                                         beatVolumn - 0.1 => beatVolumn;
                                     }
 
@@ -1537,7 +1537,7 @@ fun void foo2()
                     {
                         if (volumn < 1.0)
                         {
-                            volumn + 0.2 => volumn;
+                            Math.round((volumn + 0.2) * 10) / 10 => volumn;
                             beatVolumn + 0.1 => beatVolumn;
                         }
 
@@ -1547,7 +1547,7 @@ fun void foo2()
                     {
                         if (volumn > 0.2)
                         {
-                            volumn - 0.2 => volumn;
+                            Math.round((volumn - 0.2) * 10) / 10 => volumn;
                             beatVolumn - 0.1 => beatVolumn;
                         }
                     }
@@ -1866,7 +1866,7 @@ me.dir() + ""rockhihat.wav"" => hihat.read;
                                 {
                                     if (volumn < 1.0)
                                     {
-                                        volumn + 0.2 => volumn;
+                                        Math.round((volumn + 0.2) * 10) / 10 => volumn;
                                         beatVolumn + 0.1 => beatVolumn;
                                     }
                                 }
@@ -1874,7 +1874,7 @@ me.dir() + ""rockhihat.wav"" => hihat.read;
                                 {
                                     if (volumn > 0.2)
                                     {
-                                        volumn - 0.2 => volumn;
+                                        Math.round((volumn - 0.2) * 10) / 10 => volumn;
                                         beatVolumn - 0.1 => beatVolumn;
                                     }
                                 }
