@@ -37,7 +37,7 @@ public class FarmTests : GameTest
 
         Host.Frame("2");
         Host.Frame("3");
-        Host.Run(0.2f, "q");
+        Host.Frame("q");
         Host.Frame("2");
         FramesUntil(() => ProgramsInVm() == 2);
         Thread.Sleep(200);
