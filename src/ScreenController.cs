@@ -17,8 +17,8 @@ public class ScreenController : MonoBehaviour {
 
         // Projects two corners of the mesh bounds to screen pixels each frame. Both corners use
         // bounds.min.z, so they share one depth.
-        Mesh meshFilter = GetComponent<MeshFilter>().mesh;
-        Vector3 positionMin = myCamera.WorldToScreenPoint(new Vector3(meshFilter.bounds.min.x, meshFilter.bounds.min.y, meshFilter.bounds.min.z));
-        Vector3 positionMax = myCamera.WorldToScreenPoint(new Vector3(meshFilter.bounds.max.x, meshFilter.bounds.max.y, meshFilter.bounds.min.z));
+        Mesh mesh = GetComponent<MeshFilter>().mesh;
+        Vector3 positionMin = myCamera.WorldToScreenPoint(mesh.bounds.min);
+        Vector3 positionMax = myCamera.WorldToScreenPoint(new Vector3(mesh.bounds.max.x, mesh.bounds.max.y, mesh.bounds.min.z));
     }
 }
