@@ -21,7 +21,7 @@ public class BullController : MonoBehaviour
     /// Angle span of the current move; it divides bar to set the physics step length, so it must
     /// never be zero.
     /// </summary>
-    private static float Range = 40;
+    private static float moveRange = 40;
     private static float shakeRange = 40;
     private static float jumpRange = 20;
     private float degreeX = 1;
@@ -39,7 +39,7 @@ public class BullController : MonoBehaviour
     /// Worked out once from the starting values, 0.4 / 40 * 2 / 2 = 0.01, and never updated
     /// afterwards.
     /// </summary>
-    private float interval = (bar / Range) * 2 / speed;
+    private float interval = (bar / moveRange) * 2 / speed;
     // Start is called before the first frame update
     void Start()
     {
@@ -136,7 +136,7 @@ public class BullController : MonoBehaviour
         tempo = MusicController.getTempo;
         if (nod)
         {
-            Range = range;
+            moveRange = range;
             if (tempo == 0d)
             {
                 bar = 0.6f;
@@ -148,7 +148,7 @@ public class BullController : MonoBehaviour
         }
         if (shake)
         {
-            Range = shakeRange;
+            moveRange = shakeRange;
             if (tempo == 0d)
             {
                 bar = 2.4f;
@@ -160,7 +160,7 @@ public class BullController : MonoBehaviour
         }
         if (jump)
         {
-            Range = jumpRange;
+            moveRange = jumpRange;
             if (tempo == 0d)
             {
                 bar = 0.4f;
@@ -170,10 +170,10 @@ public class BullController : MonoBehaviour
                 bar = 0.2f;
             }
         }
-        // Sets the global physics step so that one full swing, Range / speed steps each way, takes
-        // about bar seconds. Example: nod at level 1 with nonzero tempo gives 0.3 / 20 * 2 / 2 =
-        // 0.015 s.
-        Time.fixedDeltaTime = ((bar / Range) * 2 / speed);
+        // Sets the global physics step so that one full swing, moveRange / speed steps each way,
+        // takes about bar seconds. Example: nod at level 1 with nonzero tempo gives
+        // 0.3 / 20 * 2 / 2 = 0.015 s.
+        Time.fixedDeltaTime = ((bar / moveRange) * 2 / speed);
 
         if (nod && !shake && !jump)
         {

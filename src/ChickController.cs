@@ -20,7 +20,7 @@ public class ChickController : MonoBehaviour
     /// <summary>
     /// Divisor for the physics step below; it must stay nonzero.
     /// </summary>
-    private static float Range = 40;
+    private static float moveRange = 40;
     private static float shakeRange = 40;
     private static float jumpRange = 20;
     private float degreeX = 1;
@@ -37,7 +37,7 @@ public class ChickController : MonoBehaviour
     /// <summary>
     /// Computed once at field initialisation as 0.01 and never recalculated.
     /// </summary>
-    private float interval = (bar / Range) * 2 / speed;
+    private float interval = (bar / moveRange) * 2 / speed;
     // Start is called before the first frame update
     void Start()
     {
@@ -132,7 +132,7 @@ public class ChickController : MonoBehaviour
         tempo = MusicController.getTempo;
         if (nod)
         {
-            Range = range;
+            moveRange = range;
             if (tempo == 0d)
             {
                 bar = 0.6f;
@@ -144,7 +144,7 @@ public class ChickController : MonoBehaviour
         }
         if (shake)
         {
-            Range = shakeRange;
+            moveRange = shakeRange;
             if (tempo == 0d)
             {
                 bar = 2.4f;
@@ -156,7 +156,7 @@ public class ChickController : MonoBehaviour
         }
         if (jump)
         {
-            Range = jumpRange;
+            moveRange = jumpRange;
             if (tempo == 0d)
             {
                 bar = 0.4f;
@@ -168,7 +168,7 @@ public class ChickController : MonoBehaviour
         }
         // Changes Time.fixedDeltaTime for the whole scene. Example: shake at tempo 0, level 0 in
         // normal mode gives 2.4 / 20 * 2 / 2 = 0.12 s per step.
-        Time.fixedDeltaTime = ((bar / Range) * 2 / speed);
+        Time.fixedDeltaTime = ((bar / moveRange) * 2 / speed);
 
         if (nod && !shake && !jump)
         {

@@ -18,7 +18,7 @@ public class HenController : MonoBehaviour
     public static float speed = 2;
     static float bar = 0.4f;
     static float range = 40;
-    static float Range = 40;
+    static float moveRange = 40;
     static float shakeRange = 40;
     static float jumpRange = 20;
     float degreeX = 1;
@@ -36,7 +36,7 @@ public class HenController : MonoBehaviour
     /// Computed once from the starting statics: 0.4 / 40 * 2 / 2 = 0.01. It does not follow later
     /// changes.
     /// </summary>
-    float interval = bar / Range * 2 / speed;
+    float interval = bar / moveRange * 2 / speed;
     float max;
     float jumpMax;
     float oriY;
@@ -160,7 +160,7 @@ public class HenController : MonoBehaviour
         tempo = MusicController.getTempo;
         if (nod)
         {
-            Range = range;
+            moveRange = range;
             if (tempo == 0)
             {
                 bar = 0.6f; // slower than normal, will use a little interval can get back to normal
@@ -172,7 +172,7 @@ public class HenController : MonoBehaviour
         }
         if (shake)
         {
-            Range = shakeRange;
+            moveRange = shakeRange;
             if (tempo == 0)
             {
                 bar = 2.4f; // slower than normal, will use a little interval can get back to normal
@@ -184,7 +184,7 @@ public class HenController : MonoBehaviour
         }
         if (jump)
         {
-            Range = jumpRange;
+            moveRange = jumpRange;
             if (tempo == 0)
             {
                 bar = 0.4f; // slower than normal, will use a little interval can get back to normal
@@ -197,7 +197,7 @@ public class HenController : MonoBehaviour
         // Sets the physics step for the whole game. Example: jump at tempo 1, level 0 gives 0.2 /
         // 20 * 2 / 2 = 0.01 s per step. range comes from the level block below, so a level change
         // applies one step late.
-        Time.fixedDeltaTime = bar / Range * 2 / speed;
+        Time.fixedDeltaTime = bar / moveRange * 2 / speed;
 
         // The key guards keep at most one flag set, so one branch runs, or none.
         if (nod && !shake && !jump) // "nod" on animation

@@ -9,13 +9,13 @@ public class HorseController : MonoBehaviour
     public static float speed = 2;
     private static float bar = 0.4f;      // 拍子
     private static float range = 40;      // 幅
-    private static float Range = 40;
+    private static float moveRange = 40;
     private static float shakeRange = 40;
     private static float jumpRange = 20;
     private float degreeX = 1;
     private float degreeY = 1;
     private float up = -1;                // 上げる入れる値
-    private float interval = bar / Range * 2 / speed;         // 時間定義
+    private float interval = bar / moveRange * 2 / speed;         // 時間定義
     private bool shake, nod, jump;
     private double level;
     private double tempo;
@@ -134,7 +134,7 @@ public class HorseController : MonoBehaviour
         // doubles the tick rate.
         if (nod)
         {
-            Range = range;
+            moveRange = range;
             if (tempo == 0)
                 bar = 0.6f;
             else
@@ -142,7 +142,7 @@ public class HorseController : MonoBehaviour
         }
         if (shake)
         {
-            Range = shakeRange;
+            moveRange = shakeRange;
             if (tempo == 0)
                 bar = 2.4f;
             else
@@ -151,7 +151,7 @@ public class HorseController : MonoBehaviour
 
         if (jump)
         {
-            Range = jumpRange;
+            moveRange = jumpRange;
             if (tempo == 0)
                 bar = 0.4f;
             else
@@ -161,7 +161,7 @@ public class HorseController : MonoBehaviour
         // Sets the physics step, so every pose helper advances one step of speed per tick.
         // Example: nod at level 1 with a nonzero tempo gives 0.3 / 20 * 2 / 2 = 0.015 s; this is
         // global, so all FixedUpdate code in the scene runs at this rate.
-        Time.fixedDeltaTime = bar / Range * 2 / speed;
+        Time.fixedDeltaTime = bar / moveRange * 2 / speed;
 
         if (nod && !shake && !jump)
         {
@@ -183,8 +183,8 @@ public class HorseController : MonoBehaviour
             Jump();
 
 
-        // The ranges chosen here feed the next tick's Range and step time, so a level change takes
-        // effect one tick late.
+        // The ranges chosen here feed the next tick's moveRange and step time, so a level change
+        // takes effect one tick late.
         level = MusicController.getLevel;
         if (normalMode)
         {

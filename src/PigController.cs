@@ -18,7 +18,7 @@ public class PigController : MonoBehaviour {
     public static float speed = 2;
     private static float bar = 0.4f;
     private static float range = 40;
-    private static float Range = 40;
+    private static float moveRange = 40;
     private static float shakeRange = 40;
     private static float jumpRange = 20;
     private float degreeX = 1;
@@ -34,9 +34,9 @@ public class PigController : MonoBehaviour {
     private float oriY;
     /// <summary>
     /// Computed once from the starting statics: 0.4 / 40 * 2 / 2 = 0.01. Later changes to bar or
-    /// Range do not update it.
+    /// moveRange do not update it.
     /// </summary>
-    private float interval = bar / Range * 2 / speed;
+    private float interval = bar / moveRange * 2 / speed;
     private bool normalMode;
     /// <summary>
     /// Keys pressed since the last physics step. A key press lasts one frame, and a frame may run
@@ -145,11 +145,11 @@ public class PigController : MonoBehaviour {
         }
         keysDown.Clear();
 
-        // The active motion's bar and Range override whatever a key press set above.
+        // The active motion's bar and moveRange override whatever a key press set above.
         tempo = MusicController.getTempo;
         if (nod == true)
         {
-            Range = range;
+            moveRange = range;
             if (tempo == 0)
             {
                 bar = 0.6f;
@@ -160,7 +160,7 @@ public class PigController : MonoBehaviour {
         }
         if (shake == true)
         {
-            Range = shakeRange;
+            moveRange = shakeRange;
             if (tempo == 0)
             {
                 bar = 2.4f;
@@ -172,7 +172,7 @@ public class PigController : MonoBehaviour {
         }
         if (jump == true)
         {
-            Range = jumpRange;
+            moveRange = jumpRange;
             if (tempo == 0)
             {
                 bar = 0.4f;
@@ -184,9 +184,9 @@ public class PigController : MonoBehaviour {
         }
         // Time.fixedDeltaTime is global, so this sets the physics step for the whole scene, and
         // the sheep writes it too. With speed 2, a full swing there and back takes bar seconds
-        // whatever Range is. A nod at range 20 with bar 0.6 gives 0.03 s steps and 10 steps each
-        // way.
-        Time.fixedDeltaTime = bar / Range * 2 / speed;
+        // whatever moveRange is. A nod at range 20 with bar 0.6 gives 0.03 s steps and 10 steps
+        // each way.
+        Time.fixedDeltaTime = bar / moveRange * 2 / speed;
 
         if (nod == true && shake == false && jump == false)
         {

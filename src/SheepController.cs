@@ -18,7 +18,7 @@ public class SheepController : MonoBehaviour {
     public static float speed = 2;
     private static float bar = 0.4f;
     private static float range = 40;
-    private static float Range = 40;
+    private static float moveRange = 40;
     private static float shakeRange = 40;
     private static float jumpRange = 20;
     private float degreeX = 1;
@@ -36,7 +36,7 @@ public class SheepController : MonoBehaviour {
     /// Set once at creation from the starting statics: 0.4 / 40 * 2 / 2 = 0.01. It is never
     /// recomputed.
     /// </summary>
-    private float interval = bar / Range * 2 / speed;
+    private float interval = bar / moveRange * 2 / speed;
     private bool normalMode;
     /// <summary>
     /// Keys pressed since the last physics step. A key press lasts one frame, and a frame may run
@@ -145,12 +145,12 @@ public class SheepController : MonoBehaviour {
         }
         keysDown.Clear();
 
-        // bar and Range are picked from the running motion, so they replace the values a key set
-        // this step. A nonzero tempo halves bar.
+        // bar and moveRange are picked from the running motion, so they replace the values a key
+        // set this step. A nonzero tempo halves bar.
         tempo = MusicController.getTempo;
         if (nod == true)
         {
-            Range = range;
+            moveRange = range;
             if (tempo == 0)
             {
                 bar = 0.6f;
@@ -161,7 +161,7 @@ public class SheepController : MonoBehaviour {
         }
         if (shake == true)
         {
-            Range = shakeRange;
+            moveRange = shakeRange;
             if (tempo == 0)
             {
                 bar = 2.4f;
@@ -173,7 +173,7 @@ public class SheepController : MonoBehaviour {
         }
         if (jump == true)
         {
-            Range = jumpRange;
+            moveRange = jumpRange;
             if (tempo == 0)
             {
                 bar = 0.4f;
@@ -184,9 +184,9 @@ public class SheepController : MonoBehaviour {
             }
         }
         // This writes the global physics step, which the pig also sets. With speed 2, one full
-        // back-and-forth lasts bar seconds for any Range. For a shake at shakeRange 40 with bar
+        // back-and-forth lasts bar seconds for any moveRange. For a shake at shakeRange 40 with bar
         // 2.4, that is 0.06 s steps, 20 steps per side.
-        Time.fixedDeltaTime = bar / Range * 2 / speed;
+        Time.fixedDeltaTime = bar / moveRange * 2 / speed;
 
         if (nod == true && shake == false && jump == false)
         {
