@@ -10,7 +10,7 @@ using UnityEngine;
 public class MusicController : MonoBehaviour
 {
     private ChuckSubInstance myChuck;
-    private Chuck.FloatCallback myGetLoudnessCallback;
+    private Chuck.FloatCallback myGetLevelCallback;
     private Chuck.FloatCallback myGetTempoCallback;
 
     public Light lt;
@@ -49,7 +49,7 @@ public class MusicController : MonoBehaviour
         myChuck = GetComponent<ChuckSubInstance>();
         // The callbacks are created once and held in fields, so the same delegates are reused
         // every frame instead of new ones being made per request.
-        myGetLoudnessCallback = myChuck.CreateGetFloatCallback(GetDacLoudnessCallbackFunction);
+        myGetLevelCallback = myChuck.CreateGetFloatCallback(GetLevelCallbackFunction);
         myGetTempoCallback = myChuck.CreateGetFloatCallback(GetTempoCallbackFunction);
     }
     void Update()
@@ -57,7 +57,7 @@ public class MusicController : MonoBehaviour
         // These reads are asynchronous. The callbacks fire later from the ChucK side, so getLevel
         // and getTempo can trail the actual program state by a frame or more. Reading a global
         // before any program has declared it leaves the static values unchanged.
-        myChuck.GetFloat("level", myGetLoudnessCallback);
+        myChuck.GetFloat("level", myGetLevelCallback);
         myChuck.GetFloat("tempo", myGetTempoCallback);
 
         // The colour advances by one step per frame only while the transposed mode is active. The
@@ -1931,9 +1931,9 @@ me.dir() + ""rockhihat.wav"" => hihat.read;
     /// This is invoked from the ChucK side with the value of the "level" global. It only stores the
     /// value and does no conversion.
     /// </summary>
-    private void GetDacLoudnessCallbackFunction(double dacLoudness)
+    private void GetLevelCallbackFunction(double level)
     {
-        getLevel = dacLoudness;
+        getLevel = level;
     }
 
     /// <summary>
