@@ -342,7 +342,7 @@ public class HorseController : MonoBehaviour
 
     private void Jump()
     {
-        float degreeY = transform.position.y;
+        float ori = transform.position.y;
         // oriY counts in angle-like units between jumpMax - jumpRange and jumpMax. The real height
         // moves by speed / 40 per step: with speed 2, a range of 20 gives 10 steps and a rise of
         // 0.5.
@@ -355,8 +355,8 @@ public class HorseController : MonoBehaviour
             up = 1;
         }
         oriY += speed * up;
-        degreeY += speed * up / 40;
-        transform.position = new UnityEngine.Vector3(transform.position.x, degreeY, transform.position.z);
+        ori += speed * up / 40;
+        transform.position = new UnityEngine.Vector3(transform.position.x, ori, transform.position.z);
     }
 
     private void CrazyNod()
