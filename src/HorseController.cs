@@ -100,7 +100,7 @@ public class HorseController : MonoBehaviour
             {
                 jump = true;
                 // 更改角度
-                transform.localEulerAngles = new UnityEngine.Vector3(-90, transform.localEulerAngles.y, transform.localEulerAngles.z);
+                transform.localEulerAngles = new Vector3(-90, transform.localEulerAngles.y, transform.localEulerAngles.z);
 
                 gameObject.transform.position = new Vector3(gameObject.transform.position.x, 1, gameObject.transform.position.z);
                 oriY = 0;
@@ -122,7 +122,7 @@ public class HorseController : MonoBehaviour
             gameObject.GetComponent<Animator>().enabled = true;
 
             // 更改角度
-            transform.localEulerAngles = new UnityEngine.Vector3(0, transform.localEulerAngles.y, transform.localEulerAngles.z);
+            transform.localEulerAngles = new Vector3(0, transform.localEulerAngles.y, transform.localEulerAngles.z);
         }
         keysDown.Clear();
 
@@ -303,7 +303,7 @@ public class HorseController : MonoBehaviour
 
         // Rebuilds the head rotation with a y of zero and the body's own z, so any earlier head
         // yaw is lost.
-        head.transform.localEulerAngles = new UnityEngine.Vector3(degreeX, 0, transform.localEulerAngles.z);
+        head.transform.localEulerAngles = new Vector3(degreeX, 0, transform.localEulerAngles.z);
 
 
         // Advances nextTime using interval, which was set once from the starting static values.
@@ -333,11 +333,11 @@ public class HorseController : MonoBehaviour
         degreeY = angle + speed * up;
 
         // Writes degreeY to both y and z, so the head tilts as it turns.
-        head.transform.localEulerAngles = new UnityEngine.Vector3(transform.localEulerAngles.x, degreeY, degreeY);
+        head.transform.localEulerAngles = new Vector3(transform.localEulerAngles.x, degreeY, degreeY);
 
-        rightEar.transform.localEulerAngles = new UnityEngine.Vector3(-100, transform.localEulerAngles.y, transform.localEulerAngles.z);
+        rightEar.transform.localEulerAngles = new Vector3(-100, transform.localEulerAngles.y, transform.localEulerAngles.z);
 
-        leftEar.transform.localEulerAngles = new UnityEngine.Vector3(-100, transform.localEulerAngles.y, transform.localEulerAngles.z);
+        leftEar.transform.localEulerAngles = new Vector3(-100, transform.localEulerAngles.y, transform.localEulerAngles.z);
     }
 
     private void Jump()
@@ -356,7 +356,7 @@ public class HorseController : MonoBehaviour
         }
         oriY += speed * up;
         ori += speed * up / 40;
-        transform.position = new UnityEngine.Vector3(transform.position.x, ori, transform.position.z);
+        transform.position = new Vector3(transform.position.x, ori, transform.position.z);
     }
 
     private void CrazyNod()
@@ -378,7 +378,7 @@ public class HorseController : MonoBehaviour
         }
         degreeX = angle + speed * up;
 
-        transform.localEulerAngles = new UnityEngine.Vector3(degreeX, transform.localEulerAngles.y, transform.localEulerAngles.z);
+        transform.localEulerAngles = new Vector3(degreeX, transform.localEulerAngles.y, transform.localEulerAngles.z);
     }
 
     private void CrazyShake()
@@ -397,6 +397,6 @@ public class HorseController : MonoBehaviour
         }
         degreeY = angle + speed * up;
 
-        head.transform.localEulerAngles = new UnityEngine.Vector3(transform.localEulerAngles.x, degreeY, degreeY);
+        head.transform.localEulerAngles = new Vector3(transform.localEulerAngles.x, degreeY, degreeY);
     }
 }
