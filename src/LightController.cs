@@ -64,7 +64,6 @@ public class LightController : MonoBehaviour
         }
         // Divides by 255 because Color expects channels in 0..1. The channels are floats, so this
         // division keeps its fraction.
-        Color color = new Color(r / 255, g / 255, b / 255);
-        lt.color = color;
+        lt.color = new Color(r / 255, g / 255, b / 255);
     }
 }

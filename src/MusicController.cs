@@ -2001,11 +2001,9 @@ me.dir() + ""rockhihat.wav"" => hihat.read;
 
         // The channels are kept on a 0 to 255 scale and divided here to the 0 to 1 range that
         // Color expects. For example, g = 128 gives 128 / 255 ≈ 0.502.
-        Color color = new Color(r / 255.0f, g / 255.0f, b / 255.0f);
-
         // lt must be assigned in the Inspector before the cycling mode is entered, since this runs
         // every frame in that mode.
-        lt.color = color;
+        lt.color = new Color(r / 255.0f, g / 255.0f, b / 255.0f);
     }
 
 }
